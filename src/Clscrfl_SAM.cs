@@ -1160,9 +1160,13 @@ namespace MifarePlusCS
         {
             if (result == InternalError)
             {
+                throw new System.Exception(string.Format(System.Globalization.CultureInfo.InvariantCulture,
+                                                         "Reader internal error 0x{0:X2}", LastInternalError(handle)));
             }
             else
             {
+                throw new System.Exception(string.Format(System.Globalization.CultureInfo.InvariantCulture,
+                                                         "Reader error 0x{0:X8}", result));
             }            
         }
         #region Functions
@@ -1901,7 +1905,7 @@ namespace MifarePlusCS
         /// </summary>
         public static byte[] MifarePlusReadData (IntPtr handle, byte encMode, byte valType, byte sector, byte block, byte blkCount)
         {
-            IntPtr recvBuffer = Marshal.AllocHGlobal(16);
+            IntPtr recvBuffer = Marshal.AllocHGlobal(16 * blkCount);
             // The result is 16 bytes per block: blkCount 3 gives 48 bytes. Null on a nonzero
             // status.
             byte[] recvData = new byte[16 * blkCount];
@@ -2117,11 +2121,12 @@ namespace MifarePlusCS
                 // Block numbers wrap within a byte: starting at 254 with 3 blocks writes 254, 255
                 // and 0.
                 result = Clscrfl_SAM.CLSCRF_WriteSingleBlock_15693(handle, flag, 0x21, PUID, (byte)(ucFirstBlockNumber + i), new IntPtr(Pdata.ToInt64() + (i * 4)), ref ucOutFlags, ref ucErrorCode);
-                // Stops at the first failure; blocks before it stay written. Only the DLL status
-                // is returned, so a stop caused by a nonzero card error code alone still returns
-                // 0.
+                // Stops at the first failure; blocks before it stay written. The DLL status is
+                // returned, or the card error code when the status alone is 0.
                 if (result != 0 || ucErrorCode != 0)
                 {
+                    if (result == 0)
+                        result = ucErrorCode;
                     break;
                 }
             }
