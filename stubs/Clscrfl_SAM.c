@@ -134,10 +134,11 @@ static uint32_t authResult(CardA *c, int ok, uint32_t sector, int aes)
     return ok ? ST_OK : ST_REFUSED;
 }
 
-/* MIFARE Classic: the UID's last four bytes and the sector trailer's key of that type; key NULL fails */
+/* MIFARE Classic: the UID's last four bytes and the sector trailer's key of that type (0x60 key A,
+   0x61 key B); key NULL fails */
 static uint32_t classicAuth(CardA *c, uint8_t keyType, const uint8_t *uid4, uint32_t sector, const uint8_t *key)
 {
-    int ok = key && sector < SECTORS && !memcmp(uid4, c->uid + c->uidLen - 4, 4) &&
+    int ok = key && (keyType == 0x60 || keyType == 0x61) && sector < SECTORS && !memcmp(uid4, c->uid + c->uidLen - 4, 4) &&
              !memcmp(key, block(c, sector, blocksIn(sector) - 1) + (keyType == 0x60 ? 0 : 10), 6);
     return authResult(c, ok, sector, 0);
 }
@@ -372,8 +373,7 @@ EXPORT uint32_t CLSCRF_MifareStandard_AuthE2(Reader *r, uint8_t keyType, const u
 {
     uint32_t st = cardReady(r);
     if (st) return st;
-    int known = (keyType == 0x60 || keyType == 0x61) && sector < SECTORS;
-    return classicAuth(&r->card, keyType, uid, sector, known ? r->e2Keys[keyType & 1][sector] : NULL);
+    return classicAuth(&r->card, keyType, uid, sector, sector < SECTORS ? r->e2Keys[keyType & 1][sector] : NULL);
 }
 
 EXPORT uint32_t CLSCRF_MifareStandard_Read(Reader *r, uint32_t sector, uint32_t blk, uint8_t *data)
@@ -642,7 +642,7 @@ EXPORT uint32_t CLSCRF_SAM_MifareAuthenticate(Reader *r, uint8_t lc, uint8_t aut
     uint32_t st = cardReady(r);
     if (!st)
     {
-        for (int i = 0; !key && keyNo < SAM_ENTRIES && (keyType == 0x60 || keyType == 0x61) && i < 3; i++)
+        for (int i = 0; !key && keyNo < SAM_ENTRIES && i < 3; i++)
             if (r->sam[keyNo].ver[i] == keyVer)
                 key = r->sam[keyNo].key[i] + (keyType == 0x60 ? 0 : 8);
         st = classicAuth(&r->card, keyType, uid, sector, key);

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using Xunit;
 
 namespace MifarePlusCS.Tests
@@ -28,10 +29,10 @@ namespace MifarePlusCS.Tests
             IntPtr handle = TestReader.Open();
             ushort settings = 0x0320;
             byte extSettings = 0x0E, mask = 0xFF, sw1 = 0, sw2 = 0;
-            IntPtr key = System.Runtime.InteropServices.Marshal.AllocHGlobal(16);
+            IntPtr key = Marshal.AllocHGlobal(16);
             Assert.Equal(0u, Clscrfl_SAM.CLSCRF_SAM_ChangeKeyEntry(handle, 0, 12, 0x02, key, key, key, 0x123456, 3, 4, 5, 6,
                 ref settings, 1, 1, 1, ref extSettings, 1, 0, key, ref mask, ref sw1, ref sw2));
-            System.Runtime.InteropServices.Marshal.FreeHGlobal(key);
+            Marshal.FreeHGlobal(key);
 
             Assert.Equal(0u, Clscrfl_SAM.SAMChangeKeyEntryPICC(handle, 0, 0x02, 12, 1, 7, new byte[16]));
 
