@@ -304,8 +304,8 @@ EXPORT uint32_t CLSCRF_Activate_Idle_A(Reader *r, uint16_t *atq, uint8_t *sak, u
     if (st) return st;
     CardA *c = &r->card;
     if (c->halted) return ST_NOCARD;
+    resetCard(c);
     c->active = 1;
-    c->authSector = -1;
     *atq = c->atq;
     *sak = c->sak;
     memcpy(uid, c->uid, c->uidLen);
