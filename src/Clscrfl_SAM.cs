@@ -1636,9 +1636,9 @@ namespace MifarePlusCS
             IntPtr recvBuffer = Marshal.AllocHGlobal(16);
 
             byte[] recvData = new byte[16];
-            uint loginResult = CLSCRF_MifareStandard_Read(handle, sector, block, recvBuffer);
+            uint uiResult = CLSCRF_MifareStandard_Read(handle, sector, block, recvBuffer);
 
-            if (loginResult == 0)
+            if (uiResult == 0)
             {
                 Marshal.Copy(recvBuffer, recvData, 0, 16);
                 Marshal.FreeHGlobal(recvBuffer);
@@ -1682,9 +1682,9 @@ namespace MifarePlusCS
             IntPtr recvBuffer = Marshal.AllocHGlobal(16);
 
             byte[] recvData = new byte[16];
-            uint loginResult = CLSCRF_MifareUltralight_Read (handle, page, recvBuffer);
+            uint uiResult = CLSCRF_MifareUltralight_Read (handle, page, recvBuffer);
 
-            if (loginResult == 0)
+            if (uiResult == 0)
             {
                 Marshal.Copy(recvBuffer, recvData, 0, 16);
                 Marshal.FreeHGlobal(recvBuffer);
@@ -1714,8 +1714,8 @@ namespace MifarePlusCS
         {
             // The int counter is cast to byte, keeping only its low 8 bits: 256 becomes 0 and 258
             // becomes 2.
-            uint loginResult = CLSCRF_MifareUltralightEV1_ReadCounter(handle, (byte)counter, ref value);
-            return loginResult;
+            uint uiResult = CLSCRF_MifareUltralightEV1_ReadCounter(handle, (byte)counter, ref value);
+            return uiResult;
         }
 
         /// <summary>
@@ -1725,8 +1725,8 @@ namespace MifarePlusCS
         {
             // The counter number is truncated to a byte the same way as in
             // MifareUltralightEV1ReadCounter.
-            uint loginResult = CLSCRF_MifareUltralightEV1_IncrementCounter(handle, (byte)counter, value);
-            return loginResult;
+            uint uiResult = CLSCRF_MifareUltralightEV1_IncrementCounter(handle, (byte)counter, value);
+            return uiResult;
         }
  
         /// <summary>
@@ -1738,9 +1738,9 @@ namespace MifarePlusCS
             IntPtr recvBuffer = Marshal.AllocHGlobal(8);
 
             byte[] recvData = new byte[8];
-            uint loginResult = CLSCRF_MifareUltralightEV1_GetVersion (handle, recvBuffer);
+            uint uiResult = CLSCRF_MifareUltralightEV1_GetVersion (handle, recvBuffer);
 
-            if (loginResult == 0)
+            if (uiResult == 0)
             {
                 Marshal.Copy(recvBuffer, recvData, 0, 8);
                 Marshal.FreeHGlobal(recvBuffer);
@@ -1760,8 +1760,8 @@ namespace MifarePlusCS
         {
             // password is passed by reference to the local parameter, so the caller's variable is
             // never changed. ack receives the card's acknowledge.
-            uint loginResult = CLSCRF_MifareUltralightEV1_AuthenticatePassword (handle, ref password, ref ack);
-            return loginResult;
+            uint uiResult = CLSCRF_MifareUltralightEV1_AuthenticatePassword (handle, ref password, ref ack);
+            return uiResult;
         }
        
         /// <summary>
@@ -1909,8 +1909,8 @@ namespace MifarePlusCS
             // The result is 16 bytes per block: blkCount 3 gives 48 bytes. Null on a nonzero
             // status.
             byte[] recvData = new byte[16 * blkCount];
-            uint loginResult = CLSCRF_MifarePlus_ReadData(handle, encMode, valType, sector, block, blkCount, recvBuffer);
-            if (loginResult == 0)
+            uint uiResult = CLSCRF_MifarePlus_ReadData(handle, encMode, valType, sector, block, blkCount, recvBuffer);
+            if (uiResult == 0)
             {
                 Marshal.Copy(recvBuffer, recvData, 0, 16 * blkCount);
                 Marshal.FreeHGlobal(recvBuffer);
