@@ -1871,22 +1871,14 @@ namespace MifarePlusCS
                                 0x00, //AC4(4) + AC5(4)
                                 0x00};//AC6(4) + -
 
-            // ucLenCap holds the pointer to the PCD capability bytes, not a length.
-            IntPtr ucLenCap = Marshal.AllocHGlobal(PCDCap.Length);
-            
-            // new IntPtr(ucLenCap.ToInt64()) is the same address as ucLenCap.
-            Marshal.Copy(PCDCap, 0, new IntPtr (ucLenCap.ToInt64()), PCDCap.Length);
-
-            IntPtr ucLenDIV = Marshal.AllocHGlobal (6);
-            IntPtr pbDIV = Marshal.AllocHGlobal (6);
+            IntPtr pbPCDCap = Marshal.AllocHGlobal(PCDCap.Length);
+            Marshal.Copy(PCDCap, 0, pbPCDCap, PCDCap.Length);
             
             // Auth type 0x01 is fixed, and the capability length 6 matches PCDCap. The ushort
             // keyFlashAddress widens to the uint parameter.
-            uiResult = CLSCRF_MifarePlus_Authenticate(handle, 0x01, keyType, sectorNumber, keyFlashAddress, 0x06, ucLenCap);
+            uiResult = CLSCRF_MifarePlus_Authenticate(handle, 0x01, keyType, sectorNumber, keyFlashAddress, 0x06, pbPCDCap);
 
-            Marshal.FreeHGlobal(ucLenCap);
-            Marshal.FreeHGlobal(ucLenDIV);
-            Marshal.FreeHGlobal(pbDIV);
+            Marshal.FreeHGlobal(pbPCDCap);
             
             return uiResult;
         }
@@ -1950,22 +1942,21 @@ namespace MifarePlusCS
                               0x00, // AC4(4) + AC5(4)
                               0x00 }; // AC6(4) + -
 
-            IntPtr ucLenCap = Marshal.AllocHGlobal (PCDCap.Length);
-            Marshal.Copy (PCDCap, 0, new IntPtr(ucLenCap.ToInt64()), PCDCap.Length);
+            IntPtr pbPCDCap = Marshal.AllocHGlobal (PCDCap.Length);
+            Marshal.Copy (PCDCap, 0, pbPCDCap, PCDCap.Length);
 
-            IntPtr ucLenDIV = Marshal.AllocHGlobal (6);
+            IntPtr pbRCOut = Marshal.AllocHGlobal (6);
 
-            IntPtr pbDIV = Marshal.AllocHGlobal (6);
+            IntPtr pbTCOut = Marshal.AllocHGlobal (6);
 
             // In signature order: ucSL 0x03, ucT_CL 0x01, ucAuthType 0x01, ucKeyType 0x4A. No
             // diversification input is given (length 0, IntPtr.Zero). The 6-byte PCD capabilities
-            // come from ucLenCap. ucLenDIV and pbDIV fill the pbRCOut and pbTCOut outputs, 6 bytes
-            // each, and are freed unread.
-            uiResult = CLSCRF_MifarePlusEV1_Authenticate (handle, 0x03, 0x01, 0x01, 0x4A, sectorNumber, keyFlashAddress, 0, IntPtr.Zero, 0x06, ucLenCap, ucLenDIV, pbDIV);
+            // come from pbPCDCap. pbRCOut and pbTCOut receive 6 bytes each, and are freed unread.
+            uiResult = CLSCRF_MifarePlusEV1_Authenticate (handle, 0x03, 0x01, 0x01, 0x4A, sectorNumber, keyFlashAddress, 0, IntPtr.Zero, 0x06, pbPCDCap, pbRCOut, pbTCOut);
 
-            Marshal.FreeHGlobal(ucLenCap);
-            Marshal.FreeHGlobal(ucLenDIV);
-            Marshal.FreeHGlobal(pbDIV);
+            Marshal.FreeHGlobal(pbPCDCap);
+            Marshal.FreeHGlobal(pbRCOut);
+            Marshal.FreeHGlobal(pbTCOut);
 
             return uiResult;
         }
