@@ -1511,7 +1511,7 @@ namespace MifarePlusCS
                 // For tag type 4, the Type 4 session is started at once. If that fails, the method
                 // returns null even though the card was already activated, so null here does not
                 // always mean no card was found.
-                if (_ucTagType == (byte)4)
+                if (_ucTagType == 4)
                 {
                     uiResult = CLSCRF_NFC_ForumTags_BeginType4(handle);
                     if (uiResult != 0)
@@ -1540,8 +1540,7 @@ namespace MifarePlusCS
             // CID 0 and a 37-byte ATS buffer. The ATS is freed unread and only the status is
             // returned.
             IntPtr pbATS = Marshal.AllocHGlobal(37);
-            uint uiResult = 0;
-            uiResult = CLSCRF_ISO14443A_4_RATS(handle, ucCID, pbATS);
+            uint uiResult = CLSCRF_ISO14443A_4_RATS(handle, ucCID, pbATS);
             Marshal.FreeHGlobal(pbATS);
             return uiResult;
         }
@@ -1772,9 +1771,7 @@ namespace MifarePlusCS
             // data needs at least 16 bytes; only the first 16 are sent.
             IntPtr pbValue = Marshal.AllocHGlobal(16);
             Marshal.Copy(data, 0, pbValue, 16);
-            uint uiResult = 0;
-
-            uiResult = CLSCRF_MifarePlus_WritePersoExplicit(handle, valueType, sectorNumber, blockNumber, pbValue);
+            uint uiResult = CLSCRF_MifarePlus_WritePersoExplicit(handle, valueType, sectorNumber, blockNumber, pbValue);
             Marshal.FreeHGlobal(pbValue);
             return uiResult;
         }
@@ -1842,8 +1839,7 @@ namespace MifarePlusCS
         /// </summary>
         public static uint MifarePlusCommitPerso(IntPtr handle)
         {
-            uint uiResult = 0;
-            uiResult = CLSCRF_MifarePlus_CommitPerso(handle);
+            uint uiResult = CLSCRF_MifarePlus_CommitPerso(handle);
             return uiResult;            
         }
         /// <summary>
@@ -1860,8 +1856,6 @@ namespace MifarePlusCS
         /// </summary>
         public static uint MifarePlus_Authenticate (IntPtr handle, byte keyType, byte sectorNumber, UInt16 keyFlashAddress)
         {
-            uint uiResult = 0;
-
             // Six zero bytes. The trailing comments name the capability fields packed into each
             // byte.
             byte[] PCDCap = {0x00, //LEN
@@ -1876,7 +1870,7 @@ namespace MifarePlusCS
             
             // Auth type 0x01 is fixed, and the capability length 6 matches PCDCap. The ushort
             // keyFlashAddress widens to the uint parameter.
-            uiResult = CLSCRF_MifarePlus_Authenticate(handle, 0x01, keyType, sectorNumber, keyFlashAddress, 0x06, pbPCDCap);
+            uint uiResult = CLSCRF_MifarePlus_Authenticate(handle, 0x01, keyType, sectorNumber, keyFlashAddress, 0x06, pbPCDCap);
 
             Marshal.FreeHGlobal(pbPCDCap);
             
@@ -1933,8 +1927,6 @@ namespace MifarePlusCS
         /// </summary>
         public static uint MifarePlusEV1_AuthenticateA (IntPtr handle, byte sectorNumber, UInt16 keyFlashAddress)
         {
-            uint uiResult = 0;
-
             byte[] PCDCap = { 0x00, // LEN
                               0x00, // SL(3) + D1(1) + D0(1)
                               0x00, // AC0(4) + AC1(4)
@@ -1952,7 +1944,7 @@ namespace MifarePlusCS
             // In signature order: ucSL 0x03, ucT_CL 0x01, ucAuthType 0x01, ucKeyType 0x4A. No
             // diversification input is given (length 0, IntPtr.Zero). The 6-byte PCD capabilities
             // come from pbPCDCap. pbRCOut and pbTCOut receive 6 bytes each, and are freed unread.
-            uiResult = CLSCRF_MifarePlusEV1_Authenticate (handle, 0x03, 0x01, 0x01, 0x4A, sectorNumber, keyFlashAddress, 0, IntPtr.Zero, 0x06, pbPCDCap, pbRCOut, pbTCOut);
+            uint uiResult = CLSCRF_MifarePlusEV1_Authenticate (handle, 0x03, 0x01, 0x01, 0x4A, sectorNumber, keyFlashAddress, 0, IntPtr.Zero, 0x06, pbPCDCap, pbRCOut, pbTCOut);
 
             Marshal.FreeHGlobal(pbPCDCap);
             Marshal.FreeHGlobal(pbRCOut);
@@ -1975,12 +1967,12 @@ namespace MifarePlusCS
             // 0x0A and 0x0B differ only in bit 0, the block number. Both carry the 0x08 bit that
             // announces the CID byte after the PCB.
             if (_fBNBit)
-                Marshal.WriteByte(pbSendBuffer, (byte)0x0B);
+                Marshal.WriteByte(pbSendBuffer, 0x0B);
             else
-                Marshal.WriteByte(pbSendBuffer, (byte)0x0A);
+                Marshal.WriteByte(pbSendBuffer, 0x0A);
 
             // The CID byte is always 0.
-            Marshal.WriteByte(new IntPtr(pbSendBuffer.ToInt64() + 1), (byte)0x00);
+            Marshal.WriteByte(new IntPtr(pbSendBuffer.ToInt64() + 1), 0x00);
             // Up to 1024 bytes may come back. The DLL replaces uiRecvLength with the count
             // actually received.
             uint uiRecvLength = 1024;
@@ -2100,7 +2092,7 @@ namespace MifarePlusCS
             byte i;
             // Reading UID[6] needs a UID of at least 7 bytes. The two request-flag values differ
             // only in the 0x40 bit, which is set when UID[6] is 0x07.
-            if (UID[6] == (byte)0x07)
+            if (UID[6] == 0x07)
                 flag = 0x62;
             else
                 flag = 0x22;
