@@ -1600,15 +1600,15 @@ namespace MifarePlusCS
         /// <param name="sector">in. The Storage Memory </param>
         public static uint MifareStandardAuth (IntPtr handle, byte keyType, byte[] UID, byte sector)
         {
-            IntPtr pulUID = Marshal.AllocHGlobal(UID.Length);
+            IntPtr pbUID = Marshal.AllocHGlobal(UID.Length);
 
             // Only the last four UID bytes are passed: a 7-byte UID u0…u6 sends u3…u6, and a
             // 4-byte UID sends all four. A UID shorter than 4 bytes makes Marshal.Copy throw. The
             // buffer is sized to UID.Length, but only its first four bytes are written.
-            Marshal.Copy(UID, (UID.Length - 4), pulUID, 4);
+            Marshal.Copy(UID, (UID.Length - 4), pbUID, 4);
 
-            uint uiResult = CLSCRF_MifareStandard_AuthE2(handle, keyType, pulUID, sector);
-            Marshal.FreeHGlobal(pulUID);
+            uint uiResult = CLSCRF_MifareStandard_AuthE2(handle, keyType, pbUID, sector);
+            Marshal.FreeHGlobal(pbUID);
             return uiResult;
         }
 
@@ -2204,13 +2204,13 @@ namespace MifarePlusCS
                 // 0xF8. keyPos 0 gives 0xF9, 1 gives 0xFA and 2 gives 0xFC, while 3 to 7 all give
                 // 0xF8. From keyPos 8 up, the shifted bit lies above the byte and the cast drops
                 // it, so 8 also yields 0xF8.
-                byte szNVProgrammingMask = (byte)(0xF8 | (1 << keyPos));
+                byte ucNVProgrammingMask = (byte)(0xF8 | (1 << keyPos));
 
                 // Seven-byte SAM UID buffer, handed to the change call together with
                 // fPlainKeyUpdate = 1 and fOfflineKeyChange = 0.
-                byte[] szSAM_UID = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
-                IntPtr ppSAM_UID = Marshal.AllocHGlobal(szSAM_UID.Length);
-                Marshal.Copy(szSAM_UID, 0, ppSAM_UID, szSAM_UID.Length);
+                byte[] bSAM_UID = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+                IntPtr pbSAM_UID = Marshal.AllocHGlobal(bSAM_UID.Length);
+                Marshal.Copy(bSAM_UID, 0, pbSAM_UID, bSAM_UID.Length);
 
                 // The same key bytes go into the A, B and C positions. Only the first 16 bytes of
                 // a longer key are used. Pass a full 16-byte key, because with a shorter one the
@@ -2243,15 +2243,15 @@ namespace MifarePlusCS
                     ref pExtSettings,
                     1,
                     0,
-                    ppSAM_UID,
-                    ref szNVProgrammingMask,
+                    pbSAM_UID,
+                    ref ucNVProgrammingMask,
                     ref pucSW1,
                     ref pucSW2);
 
                 Marshal.FreeHGlobal(pA);
                 Marshal.FreeHGlobal(pB);
                 Marshal.FreeHGlobal(pC);
-                Marshal.FreeHGlobal(ppSAM_UID);
+                Marshal.FreeHGlobal(pbSAM_UID);
             }
             return result;            
         }
