@@ -1263,7 +1263,7 @@ namespace MifarePlusCS
         /// <param name="handle">in. The Reader handle</param>
         public static uint Blink(IntPtr handle)
         {
-            uint uiResult = CLSCRF_Led(handle, 3, 3, 0);
+            uint uiResult = CLSCRF_Led(handle, (byte)IndicatorState.Yellow, 3, (byte)IndicatorState.Off);
             return uiResult;
         }
        
