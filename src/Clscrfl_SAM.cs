@@ -1217,10 +1217,6 @@ namespace MifarePlusCS
                     
                 }
             }
-            else
-            {
-               
-            }
             return iCOM;
         }
         /// <summary>
